@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace DorroVan
+namespace DorroVan.Entity
 {
     //PLU预读数据类
 

@@ -546,10 +546,7 @@ namespace LorreRo.Parse
                         {
                             Excel.Range rang =
                                 (Excel.Range)worksheet.Cells[row, param.ByDiscountCol];
-                            // This value is not trimmed, unlike ByCount and OpenPrice. Leading or
-                            // trailing spaces stop it from matching the custom sign or the yes/no
-                            // words.
-                            textVal = Convert.ToString(rang.Value2);
+                            textVal = Convert.ToString(rang.Value2).Trim();
                             if (PLUParameters.sign_discount_enabled)
                             {
                                 pluModel.ByDiscount = textVal.Equals(PLUParameters.sign_discount) ? 1 : 0;
@@ -1127,9 +1124,7 @@ namespace LorreRo.Parse
                             {
                                 if (param.QtyPerItemCol - 1 >= 0)
                                 {
-                                    // QtyPerItem is converted to Int32 here but to Int64 in the
-                                    // Excel reader. Values above the Int32 range become 0 in CSV.
-                                    pluModel.QtyPerItem = Convert.ToInt32(dataArr[param.QtyPerItemCol - 1]);
+                                    pluModel.QtyPerItem = Convert.ToInt64(dataArr[param.QtyPerItemCol - 1]);
                                 }
                             }
                             catch

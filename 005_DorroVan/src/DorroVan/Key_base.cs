@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using TalteVia_MSG;
 using DorroVan.Entity;
 using System.Drawing;
 

@@ -9,7 +9,7 @@ using System.Reflection;
 using System.Text;
 using LorreRo.Entity;
 
-namespace evveVel
+namespace LorreRo.Base.DAL
 {
     public class OleDbDAL : IDAL
     {
