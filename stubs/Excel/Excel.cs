@@ -35,7 +35,10 @@ namespace Excel
                     while (reader.Read())
                     {
                         object[] values = new object[reader.FieldCount];
-                        reader.GetValues(values);
+                        for (int i = 0; i < values.Length; i++)
+                        {
+                            values[i] = reader.GetValue(i);
+                        }
                         rows.Add(values);
                     }
                     workbook.Worksheets.Items.Add(new Worksheet(rows));
@@ -117,10 +120,6 @@ namespace Excel
                     return null;
                 }
                 object value = _Sheet.Rows[_Row - 1][_Column - 1];
-                if (value is DBNull)
-                {
-                    return null;
-                }
                 if (value is DateTime)
                 {
                     return ((DateTime)value).ToOADate();
