@@ -45,11 +45,6 @@ namespace System.Data.OleDb
 
         internal OleDbTransaction(SqliteTransaction transaction) { Transaction = transaction; }
 
-        /// <summary>
-        /// A nested transaction's work joins this one: Commit commits it all and Rollback undoes it all.
-        /// </summary>
-        public OleDbTransaction Begin() { return this; }
-
         public void Commit() { Transaction.Commit(); }
 
         public void Rollback() { Transaction.Rollback(); }

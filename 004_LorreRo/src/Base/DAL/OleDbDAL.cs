@@ -93,12 +93,12 @@ namespace LorreRo.Base.DAL
 
             if (PLUList.Count > 0)
             {
-                // This is declared outside the try so the catch block can still reach it after the
-                // using block has disposed the connection.
+                // This is declared outside the try so the catch block can reach it. The catch runs
+                // inside the using block, so the rollback comes before the connection is disposed.
                 OleDbTransaction oleTrans = null;
-                try
+                using (OleDbConnection conn = GetDbConnection())
                 {
-                    using (OleDbConnection conn = GetDbConnection())
+                    try
                     {
                         conn.Open();
 
@@ -109,7 +109,6 @@ namespace LorreRo.Base.DAL
                         cmd.Transaction = oleTrans;
                         cmd.Connection = conn;
                         cmd.CommandType = System.Data.CommandType.Text;
-                        cmd.Transaction.Begin();
                         StringBuilder updateSql, insertSql;
                         // IsExists runs on the same connection and transaction, so rows inserted
                         // earlier in this loop count as existing. A second item with the same key
@@ -254,12 +253,13 @@ namespace LorreRo.Base.DAL
                         cmd.Transaction.Commit();
                         conn.Close();
                     }
-                }
-                catch
-                {
-                    if (oleTrans != null)
+                    catch
                     {
-                        oleTrans.Rollback();
+                        if (oleTrans != null)
+                        {
+                            oleTrans.Rollback();
+                        }
+                        return false;
                     }
                 }
             }

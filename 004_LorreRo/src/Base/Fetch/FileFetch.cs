@@ -86,7 +86,7 @@ namespace LorreRo.Base.Fetch
         {
             try
             {
-                FtpWebRequest ftpRequest = (FtpWebRequest)WebRequest.Create(string.Format("{0}/{1}", CheckUrlName( _Url) ,_fromFile));
+                FtpWebRequest ftpRequest = (FtpWebRequest)WebRequest.Create(string.Format("{0}{1}", CheckUrlName( _Url) ,_fromFile));
                 ftpRequest.Credentials = new NetworkCredential(_UserName, _Password);
 
                 using (FtpWebResponse response = (FtpWebResponse)ftpRequest.GetResponse())
@@ -154,9 +154,11 @@ namespace LorreRo.Base.Fetch
                 }
                 string remoteUri=null;
 
-                System.Net.WebClient Client = new WebClient();
-                remoteUri = CheckUrlName(_Url) + _fromFile;
-                Client.DownloadFile(remoteUri, _toFile);  
+                using (System.Net.WebClient Client = new WebClient())
+                {
+                    remoteUri = CheckUrlName(_Url) + _fromFile;
+                    Client.DownloadFile(remoteUri, _toFile);
+                }
                 
             }
             catch

@@ -14,7 +14,7 @@ namespace LorreRo.Base.Output
         {
             //export dataset to DB
             IDAL dal = DALFactory.CreateInstance();
-            return dal.ImportToDB(PLUList);
+            return dal != null && dal.ImportToDB(PLUList);
         }
     }
 
