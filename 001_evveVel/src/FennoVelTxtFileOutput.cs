@@ -2,6 +2,7 @@ using LorreRo.Base.Output;
 using LorreRo.Entity;
 using BrasaLor;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -27,7 +28,7 @@ namespace evveVel
             {
                 // Creates the destination folder if it does not exist, so the first export into a
                 // new path does not fail.
-                Directory.CreateDirectory(Path.GetDirectoryName(_DestFileName));
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(_DestFileName)));
                 // FileMode.Create truncates an existing file. Each export therefore replaces the
                 // previous contents rather than appending to them.
                 using (FileStream fs = new FileStream(_DestFileName, FileMode.Create))
@@ -41,21 +42,20 @@ namespace evveVel
                         // written.
                         sb = new StringBuilder();
 
-                        // Values are written with the current culture's formatting and without
-                        // quoting. For example, a price of 12.5 is written as "12,5" under a
-                        // comma-decimal culture, which adds an extra field to the line.
+                        // Numbers are written in the invariant culture, and text that holds a
+                        // comma is quoted, so every line keeps its 24 fields.
                         sb.AppendFormat("{0},", plu.PLUNum);
-                        sb.AppendFormat("{0},", plu.ArticleNum);
-                        sb.AppendFormat("{0},", plu.PLUDesc);
-                        sb.AppendFormat("{0},", plu.PLUDesc2);
+                        sb.AppendFormat("{0},", CsvField(plu.ArticleNum));
+                        sb.AppendFormat("{0},", CsvField(plu.PLUDesc));
+                        sb.AppendFormat("{0},", CsvField(plu.PLUDesc2));
                         sb.AppendFormat("{0},", plu.GroupNo);
-                        sb.AppendFormat("{0},", plu.UnitPrice);
-                        sb.AppendFormat("{0},", plu.SecondPrice);
+                        sb.AppendFormat(CultureInfo.InvariantCulture, "{0},", plu.UnitPrice);
+                        sb.AppendFormat(CultureInfo.InvariantCulture, "{0},", plu.SecondPrice);
                         sb.AppendFormat("{0},", plu.PriceRule);
                         sb.AppendFormat("{0},", plu.ByCount);
                         sb.AppendFormat("{0},", plu.TareNo);
                         sb.AppendFormat("{0},", plu.QtyPerItem);
-                        sb.AppendFormat("{0},", plu.FixWeight);
+                        sb.AppendFormat(CultureInfo.InvariantCulture, "{0},", plu.FixWeight);
                         sb.AppendFormat("{0},", plu.LabelNo);
                         sb.AppendFormat("{0},", plu.SecondLabelNo);
                         sb.AppendFormat("{0},", plu.SellByDays);

@@ -1,6 +1,7 @@
 using LorreRo.Base.Output;
 using LorreRo.Entity;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -26,26 +27,24 @@ namespace LorreRo.Output
                     {
                         StringBuilder stringBuilder = new StringBuilder();
                         stringBuilder.AppendFormat("{0},", pLUModel.PLUNum);
-                        stringBuilder.AppendFormat("{0},", pLUModel.ArticleNum);
+                        stringBuilder.AppendFormat("{0},", CsvField(pLUModel.ArticleNum));
                         stringBuilder.AppendFormat("{0},", pLUModel.GroupNo);
-                        // Decimal and numeric fields are formatted with the current culture. Under
-                        // a culture that uses a decimal comma, a price such as 12,5 adds an extra
-                        // column.
-                        stringBuilder.AppendFormat("{0},", pLUModel.UnitPrice);
+                        // Decimal fields are written in the invariant culture, so a decimal comma
+                        // adds no column.
+                        stringBuilder.AppendFormat(CultureInfo.InvariantCulture, "{0},", pLUModel.UnitPrice);
                         stringBuilder.AppendFormat("{0},", pLUModel.TareNo);
                         stringBuilder.AppendFormat("{0},", pLUModel.ExtraTextNo);
                         stringBuilder.AppendFormat("{0},", pLUModel.LabelNo);
                         stringBuilder.AppendFormat("{0},", pLUModel.SellByDays);
                         stringBuilder.AppendFormat("{0},", pLUModel.BestBeforeDays);
-                        stringBuilder.AppendFormat("{0},", pLUModel.FixWeight);
+                        stringBuilder.AppendFormat(CultureInfo.InvariantCulture, "{0},", pLUModel.FixWeight);
                         stringBuilder.AppendFormat("{0},", pLUModel.ByCount);
                         stringBuilder.AppendFormat("{0},", pLUModel.OpenPrice);
                         stringBuilder.AppendFormat("{0},", pLUModel.ByDiscount);
-                        // Descriptions are written as they are, with no quoting. A comma inside
-                        // PLUDesc or PLUDesc2 shifts every later field on that line.
-                        stringBuilder.AppendFormat("{0},", pLUModel.PLUDesc);
-                        stringBuilder.AppendFormat("{0},", pLUModel.PLUDesc2);
-                        stringBuilder.AppendFormat("{0},", pLUModel.SecondPrice);
+                        // Text that holds a comma is quoted, so it shifts no later field.
+                        stringBuilder.AppendFormat("{0},", CsvField(pLUModel.PLUDesc));
+                        stringBuilder.AppendFormat("{0},", CsvField(pLUModel.PLUDesc2));
+                        stringBuilder.AppendFormat(CultureInfo.InvariantCulture, "{0},", pLUModel.SecondPrice);
                         stringBuilder.AppendFormat("{0},", pLUModel.PriceRule);
                         stringBuilder.AppendFormat("{0},", pLUModel.SecondLabelNo);
                         stringBuilder.AppendFormat("{0},", pLUModel.PackOnPrint);

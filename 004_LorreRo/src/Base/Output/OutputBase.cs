@@ -22,6 +22,19 @@ namespace LorreRo.Base.Output
             return true; 
         }
 
+        /// <summary>
+        /// A text field of a comma-separated line: quoted, with its quotes doubled, when it holds a
+        /// comma, a quote or a line break, so the line keeps its fields.
+        /// </summary>
+        protected static string CsvField(string text)
+        {
+            if (text == null || text.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) < 0)
+            {
+                return text;
+            }
+            return "\"" + text.Replace("\"", "\"\"") + "\"";
+        }
+
 
     }
 
