@@ -248,9 +248,11 @@ namespace LorreRo.Parse
             Excel.Application excelApp = new Excel.Application();
             try
             {
-                // The result is ignored. If loading fails, parseParam may be null or of the CSV
-                // type, and the cast below throws. The catch turns that into false.
-                GetGenericParseParam(xmlFileName);
+                // Settings that fail to load give false.
+                if (!GetGenericParseParam(xmlFileName))
+                {
+                    return false;
+                }
                 if (excelApp == null)
                 {                    
                     return false;
@@ -294,8 +296,8 @@ namespace LorreRo.Parse
                         Excel.Range rang =
                             (Excel.Range)worksheet.Cells[row, param.PLUNumCol];
                         pluModel.PLUNum = Convert.ToInt64(rang.Value2);
-                        // A PLU cell that fails to convert, for example text, is swallowed. The
-                        // row is still added with PLUNum 0 and does not end the loop.
+                        // A PLU cell that fails to convert, for example text, skips the row and
+                        // does not end the loop.
                         if (pluModel.PLUNum == 0)
                         {
                             break;
@@ -303,6 +305,7 @@ namespace LorreRo.Parse
                     }
                     catch
                     {
+                        continue;
                     }
                     try
                     {
@@ -803,9 +806,11 @@ namespace LorreRo.Parse
             try
             {
                 PLUModel pluModel;
-                // The result is ignored. If the settings are missing or wrong, the cast below
-                // fails or uses settings left from an earlier call. Either way it returns false.
-                GetGenericParseParam(xmlFileName);
+                // Settings that fail to load give false.
+                if (!GetGenericParseParam(xmlFileName))
+                {
+                    return false;
+                }
                 GenericCsvParseParam param = (GenericCsvParseParam)parseParam;
                 // Reads with the machine's ANSI code page. A UTF-8 file without a BOM shows wrong
                 // characters for Chinese text.
