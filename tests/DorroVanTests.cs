@@ -16,7 +16,7 @@ namespace Tests
         [Fact]
         public void PLUDroppedOnAKeysLowerHalfGoesToLayer2()
         {
-            using (PresetKeyForm form = new PresetKeyForm(Path.Combine(Helpers.Root, "005_DorroVan/PLUList.txt")))
+            using (PresetKeyForm form = new PresetKeyForm(Path.Combine(Helpers.Root, "DorroVan/PLUList.txt")))
             {
                 Assert.Equal(5, form.PLUListView.Items.Count);
                 Assert.Equal(12, form.KeyList.Count);
