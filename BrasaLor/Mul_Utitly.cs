@@ -16,11 +16,10 @@ namespace BrasaLor
        {
            // Tags like "zh-CN" become "zh_CN" so they can match the enum names; any culture not in
            // Support_Mul throws and falls back to en_US.
-           string s1 = System.Threading.Thread.CurrentThread.CurrentCulture.IetfLanguageTag.Replace('-', '_');
+           string currentCulture = System.Threading.Thread.CurrentThread.CurrentCulture.IetfLanguageTag.Replace('-', '_');
            try
            {
-               Support_Mul mul = (Support_Mul)Enum.Parse(typeof(Support_Mul), s1);
-               return mul.ToString();
+               return Enum.Parse(typeof(Support_Mul), currentCulture).ToString();
            }
            catch
            {
@@ -32,8 +31,8 @@ namespace BrasaLor
        {
            // For example "Str_Bak" becomes "Str_Bak_zh_CN"; GetString returns null when no such
            // key exists.
-           string sn = as_sign + "_" + GetCurrentCulture();
-           return rm.GetString(sn);
+           string key = as_sign + "_" + GetCurrentCulture();
+           return rm.GetString(key);
        }
     }
 }

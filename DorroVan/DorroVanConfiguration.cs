@@ -21,9 +21,7 @@ namespace DorroVan
             {
                 // The collection is created by the configuration system, so the cast holds for
                 // this property.
-                MenuConfigurationElementCollection result =
-                (MenuConfigurationElementCollection)this["MenuConfigurationElement"];
-                return result;
+                return (MenuConfigurationElementCollection)this["MenuConfigurationElement"];
             }
         }
 

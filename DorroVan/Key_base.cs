@@ -58,9 +58,9 @@ namespace DorroVan
         /// 预设按键类
         /// </summary>
         /// <param name="LayN">层数</param>
-        /// <param name="k1">代理</param>
+        /// <param name="KeyClick">代理</param>
         /// <param name="Tag">按键TAG值</param>
-        public Key_base(int LayN, Delegate_Key_Click k1, string Tag)
+        public Key_base(int LayN, Delegate_Key_Click KeyClick, string Tag)
         {
             // The button starts hidden, so the owner has to set Key.Visible once it is placed.
             Key.FlatStyle = System.Windows.Forms.FlatStyle.Standard;
@@ -79,7 +79,7 @@ namespace DorroVan
             {
                 LayNum = 2;
             }
-            Key_Click_Out = k1;
+            Key_Click_Out = KeyClick;
             Key.MouseMove += new MouseEventHandler(Key_MouseMove);
             Key.MouseLeave += new EventHandler(Key_MouseLeave);
             Key.MouseEnter += new EventHandler(Key_MouseEnter);
@@ -356,22 +356,22 @@ namespace DorroVan
         /// </summary>
         public string get_PLU(int LayN)
         {
-            string a = "";
+            string plu = "";
             if (LayN == 1)
             {
                 if (!string.IsNullOrEmpty(SPLUNo1))
                 {
-                    a = SPLUNo1 + "," + SPLUName1;
+                    plu = SPLUNo1 + "," + SPLUName1;
                 }
             }
             else if (LayN == 2)
             {
                 if (!string.IsNullOrEmpty(SPLUNo2))
                 {
-                    a = SPLUNo2 + "," + SPLUName2;
+                    plu = SPLUNo2 + "," + SPLUName2;
                 }
             }
-            return a;
+            return plu;
         }
         /// <summary>
         /// 按键鼠标离开
@@ -446,7 +446,6 @@ namespace DorroVan
         public void Key_MouseEnter(object sender, EventArgs e)
         {
             // Focus on hover lets the Delete key clear whichever button is under the mouse.
-            Button Key = (Button)sender;
             Key.Focus();
         }
 
@@ -478,8 +477,7 @@ namespace DorroVan
         /// </summary>
         public void Key_KeyDown(Object Sender, KeyEventArgs e)
         {
-            // Key value 46 is the Delete key.
-            if (Convert.ToInt16(e.KeyValue) == 46)
+            if (e.KeyCode == Keys.Delete)
             {
                 // Asks for nothing when both layers are already empty.
                 if (string.IsNullOrEmpty(SPLUNo1) && string.IsNullOrEmpty(SPLUNo2))

@@ -19,13 +19,12 @@ namespace DorroVan.AddtionalFeature
         {
             string[] ScaleIDArray = SendScaleQueue.Split('*');
             StringBuilder ScaleIDBuilder = new StringBuilder();
-            string temp = string.Empty;
             foreach (string ScaleID in ScaleIDArray)
             {
                 if (!string.IsNullOrEmpty(ScaleID))
                 {
-                    temp = Utility.ReadIniData(ScaleID, "ScaleType", string.Empty, ScaleAddressFileName);                   
-                    if (temp.StartsWith("digi",StringComparison.CurrentCultureIgnoreCase))
+                    string ScaleType = Utility.ReadIniData(ScaleID, "ScaleType", string.Empty, ScaleAddressFileName);
+                    if (ScaleType.StartsWith("digi",StringComparison.CurrentCultureIgnoreCase))
                     {
                         // Each ID keeps a trailing comma, e.g. queue "1*2*3" with only 1 and 3
                         // digi gives "1,3,".
@@ -42,7 +41,6 @@ namespace DorroVan.AddtionalFeature
 
         public override bool Run()
         {
-            bool Result = true;
             try
             {
                 UpdateDigiConfig();
@@ -61,7 +59,7 @@ namespace DorroVan.AddtionalFeature
                 // Any failure, in writing the config or starting the process, returns false.
                 return false;
             }
-            return Result;
+            return true;
         }
     }
 }

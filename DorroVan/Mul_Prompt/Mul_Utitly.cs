@@ -21,8 +21,7 @@ namespace Mul_Prompt
             {
                 // Any culture not in the enum makes Parse throw, which the catch turns into the US
                 // English fallback.
-                Support_Mul it = (Support_Mul)System.Enum.Parse(typeof(Support_Mul), SCurrent_Culture);
-                return it.ToString();
+                return System.Enum.Parse(typeof(Support_Mul), SCurrent_Culture).ToString();
             }
             catch
             {
