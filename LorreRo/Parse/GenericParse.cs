@@ -215,17 +215,14 @@ namespace LorreRo.Parse
         /// <returns></returns>
         public override bool ParseFile(string destFileName, out List<PLUModel> PLUList, string xmlFileName)
         {
-            bool result = true;
             if (this._ImportFileFormat == LorreRo.Base.Parse.ParseFileFormat.Excel)
             {
-                result = ParseExcelFile(destFileName,out PLUList, xmlFileName);
+                return ParseExcelFile(destFileName, out PLUList, xmlFileName);
             }
             else
             {
-                result = ParseCsvFile(destFileName, out PLUList, xmlFileName);
+                return ParseCsvFile(destFileName, out PLUList, xmlFileName);
             }
-            
-            return result;
         }
 
         /// <summary>
@@ -1179,11 +1176,11 @@ namespace LorreRo.Parse
         /// 备份文件，成功返回true，失败返回false
         /// </summary>
         /// <param name="sourceFileName">源文件名（文件全路径）</param>
-        /// <param name="detFileName">目的文件名（文件全路径）</param>
+        /// <param name="destFileName">目的文件名（文件全路径）</param>
         /// <returns></returns>
-        public override bool BackupFile(string sourceFileName, string detFileName)
+        public override bool BackupFile(string sourceFileName, string destFileName)
         {
-            return base.BackupFile(sourceFileName, detFileName);
+            return base.BackupFile(sourceFileName, destFileName);
         }  
 
     }

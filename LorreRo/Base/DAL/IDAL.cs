@@ -25,9 +25,7 @@ namespace LorreRo.Base.DAL
             
             try
             {
-                string className = typeName;
-                string assemblyName = "LorreRo";
-                return (IDAL)Assembly.Load(assemblyName).CreateInstance(className);
+                return (IDAL)Assembly.Load("LorreRo").CreateInstance(typeName);
             }
             catch
             {

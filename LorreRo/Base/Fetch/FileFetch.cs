@@ -152,12 +152,9 @@ namespace LorreRo.Base.Fetch
                 {
                     File.Delete(_toFile);
                 }
-                string remoteUri=null;
-
                 using (System.Net.WebClient Client = new WebClient())
                 {
-                    remoteUri = CheckUrlName(_Url) + _fromFile;
-                    Client.DownloadFile(remoteUri, _toFile);
+                    Client.DownloadFile(CheckUrlName(_Url) + _fromFile, _toFile);
                 }
                 
             }

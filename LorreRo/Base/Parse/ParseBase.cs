@@ -30,7 +30,7 @@ namespace LorreRo.Base.Parse
         protected int _OpenPriceCol;
         protected int _ByDiscountCol;
         protected int _PLUDescCol;
-        protected int _PLUDescCol2Col;
+        protected int _PLUDesc2Col;
         protected int _SecondPriceCol;
         protected int _PriceRuleCol;
         protected int _SecondLableNoCol;
@@ -57,7 +57,7 @@ namespace LorreRo.Base.Parse
         public int OpenPriceCol { get { return _OpenPriceCol; } set { _OpenPriceCol = value; } }
         public int ByDiscountCol { get { return _ByDiscountCol; } set { _ByDiscountCol = value; } }
         public int PLUDescCol { get { return _PLUDescCol; } set { _PLUDescCol = value; } }
-        public int PLUDesc2Col { get { return _PLUDescCol2Col; } set { _PLUDescCol2Col = value; } }
+        public int PLUDesc2Col { get { return _PLUDesc2Col; } set { _PLUDesc2Col = value; } }
         public int SecondPriceCol { get { return _SecondPriceCol; } set { _SecondPriceCol = value; } }
         public int PriceRuleCol { get { return _PriceRuleCol; } set { _PriceRuleCol = value; } }
         public int SecondLableNoCol { get { return _SecondLableNoCol; } set { _SecondLableNoCol = value; } }
@@ -105,9 +105,8 @@ namespace LorreRo.Base.Parse
                 // copy throws and false is returned.
                 if (string.IsNullOrEmpty(destFileName))
                 {
-                    string fromFile = sourceFileName;
-                    string toFile = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + @"\ImportBak\" + Path.GetFileName(fromFile);
-                    System.IO.File.Copy(fromFile, toFile, true);
+                    string toFile = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + @"\ImportBak\" + Path.GetFileName(sourceFileName);
+                    System.IO.File.Copy(sourceFileName, toFile, true);
                     return true;
                 }
                 else
@@ -116,7 +115,6 @@ namespace LorreRo.Base.Parse
                     // ImportBak when that setting is empty or absent.
                     if (string.IsNullOrEmpty(Path.GetDirectoryName(destFileName)))
                     {
-                         string fromFile = sourceFileName;
                          String exportBakFolder = ConfigurationManager.AppSettings["BakFolder"];
                          string toFile;
                          if (String.IsNullOrEmpty(exportBakFolder))
@@ -129,16 +127,14 @@ namespace LorreRo.Base.Parse
                              // "D:\Bak" and "a.csv" give "D:\Bak\a.csv".
                              toFile = exportBakFolder + @"\" + destFileName ;
                          }
-                        System.IO.File.Copy(fromFile, toFile, true);
+                        System.IO.File.Copy(sourceFileName, toFile, true);
                         return true;
 
                     }
                     else
                     {
                         // A destination that has a directory part is used exactly as given.
-                        string fromFile = sourceFileName;
-                        string toFile = destFileName;
-                        System.IO.File.Copy(fromFile, toFile, true);
+                        System.IO.File.Copy(sourceFileName, destFileName, true);
                         return true;
                     }
 
